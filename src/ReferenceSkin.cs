@@ -190,6 +190,8 @@ public sealed class ReferenceSkin : Control {
  /// Each wheel event scrolls exactly one row, whatever the size of the delta.
  /// </summary>
  protected override void OnMouseWheel(MouseEventArgs e) { base.OnMouseWheel(e); ScrollRows(e.Delta < 0 ? 1 : -1); }
+ // Up and Down move the selection, so the form must not take them to move the focus.
+ protected override bool IsInputKey(Keys keyData) { return keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData); }
  protected override void OnKeyDown(KeyEventArgs e) {
   base.OnKeyDown(e);
   if (e.KeyCode == Keys.Escape) ActivateAction("close");

@@ -37,7 +37,11 @@ public sealed class ReferenceSkinTests : IDisposable {
  static MouseEventArgs Mouse(int x, int y, int delta = 0) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, delta); }
  static void Click(ReferenceSkin skin, int x, int y) { Call(skin, "OnMouseDown", Mouse(x, y)); Call(skin, "OnMouseUp", Mouse(x, y)); }
  static void Click(ReferenceSkin skin, string action) { Rectangle r = skin.RegionFor(action); Click(skin, r.X + r.Width / 2, r.Y + r.Height / 2); }
- static void Key(ReferenceSkin skin, Keys key) { Call(skin, "OnKeyDown", new KeyEventArgs(key)); }
+ // As the message loop does: a key the skin does not take as input goes to the form's dialog keys first.
+ static void Key(ReferenceSkin skin, Keys key) {
+  Message m = Message.Create(skin.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+  if (!skin.PreProcessMessage(ref m)) typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(skin, new object[] { m });
+ }
  static Color Pixel(ReferenceSkin skin, int x, int y) {
   using (var shot = new Bitmap(skin.Width, skin.Height)) { skin.DrawToBitmap(shot, new Rectangle(0, 0, skin.Width, skin.Height)); return shot.GetPixel(x, y); }
  }
