@@ -172,18 +172,25 @@ public sealed class ReferenceSkinTests : IDisposable {
   Assert.Throws<ArgumentOutOfRangeException>(() => skin.SectionHeadingBounds(4));
  }
 
- [Fact] public void MenuRendererCentresTaggedItemsOnly() {
-  Assert.True(InkLeft(new object[] { "version" }) > 60);
-  Assert.InRange(InkLeft(null), 20, 40);
+ [Fact] public void VersionMenuCentresTaggedItemsAndSetsTheVersion() {
+  var skin = Host(Artwork(), 0);
+  using (ContextMenuStrip menu = Program.Menu(skin, "version")) {
+   ToolStripItem classic = menu.Items[1], plain = menu.Items.Add("Classic");
+   int[] centred = Ink(menu, classic), left = Ink(menu, plain);
+   Assert.InRange(centred[0] + centred[1] - classic.Width, -4, 4); Assert.InRange(left[0], 0, 3);
+   classic.PerformClick();
+  }
+  Assert.Equal("Classic", skin.VersionText);
  }
- static int InkLeft(object tag) {
-  using (var item = new ToolStripMenuItem("Retail") { Tag = tag, AutoSize = false, Width = 200, Height = 22 })
-  using (var art = new Bitmap(200, 22))
+ // The first and last inked columns of an item drawn by the menu's renderer into a left-aligned box of the item's size.
+ static int[] Ink(ToolStrip menu, ToolStripItem item) {
+  using (var art = new Bitmap(item.Width, item.Height))
   using (var g = Graphics.FromImage(art)) {
    g.Clear(Color.White);
-   new CenteredSkinMenuRenderer().DrawItemText(new ToolStripItemTextRenderEventArgs(g, item, "Retail", new Rectangle(30, 0, 170, 22), Color.Black, SystemFonts.MenuFont, TextFormatFlags.Left));
-   for (int x = 0; x < 200; x++) for (int y = 0; y < 22; y++) if (art.GetPixel(x, y).R < 128) return x;
-   return -1;
+   menu.Renderer.DrawItemText(new ToolStripItemTextRenderEventArgs(g, item, item.Text, new Rectangle(0, 0, item.Width, item.Height), Color.Black, item.Font, TextFormatFlags.Left));
+   int first = -1, last = -1;
+   for (int x = 0; x < art.Width; x++) for (int y = 0; y < art.Height; y++) if (art.GetPixel(x, y).R < 128) { if (first < 0) first = x; last = x; }
+   return new int[] { first, last };
   }
  }
 }
