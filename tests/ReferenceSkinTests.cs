@@ -142,6 +142,12 @@ public sealed class ReferenceSkinTests : IDisposable {
   Assert.Equal(0, skin.FirstRow); Assert.Equal(-1, Selected(skin));
  }
 
+ [Fact] public void PressOnTheTitleStripRequestsAndSelectsNothing() {
+  var skin = Host(Artwork(), 3);
+  Click(skin, 400, 30);
+  Assert.Empty(actions); Assert.Equal(-1, Selected(skin));
+ }
+
  [Fact] public void HoverShowsHandGlowAndPressShade() {
   var skin = Host(Artwork(), 0); Rectangle minimize = skin.RegionFor("minimize");
   Color idle = Pixel(skin, 790, 37);
