@@ -149,7 +149,7 @@ public sealed class ReferenceSkinTests : IDisposable {
  }
 
  [Fact] public void HoverShowsHandGlowAndPressShade() {
-  var skin = Host(Artwork(), 0); Rectangle minimize = skin.RegionFor("minimize");
+  var skin = Host(Artwork(), 0);
   Color idle = Pixel(skin, 790, 37);
   Call(skin, "OnMouseMove", Mouse(790, 37));
   Assert.Equal(Cursors.Hand, skin.Cursor);
