@@ -392,7 +392,7 @@ public sealed class ReferenceSkin : Control {
   PointF[] points = { new PointF(40,373), new PointF(828,476), new PointF(40,399), new PointF(828,399) };
   // The logical corners are converted to device pixels, and the transform is dropped, so the
   // border is drawn as a one-pixel unantialiased line at any scale.
-  g.Transform.TransformPoints(points);
+  using (Matrix transform = g.Transform) transform.TransformPoints(points);
   GraphicsState state = g.Save();
   try {
    g.ResetTransform(); g.SmoothingMode = SmoothingMode.None;
