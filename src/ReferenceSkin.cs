@@ -152,7 +152,7 @@ public sealed class ReferenceSkin : Control {
   if (h != hover) { hover = h; hoverTimer.Start(); Invalidate(); }
   Point actual = Logical(e.Location);
   // The path field trims with an ellipsis, so the full path is shown as a tooltip.
-  if (new Rectangle(205,230,385,29).Contains(actual)) tips.SetToolTip(this, Installation);
+  if (regions["path"].Contains(actual)) tips.SetToolTip(this, Installation);
   else if (actual.Y > 488 && actual.X > 445 && actual.X < 710) tips.SetToolTip(this, Status);
   else tips.SetToolTip(this, null);
  }
