@@ -260,12 +260,12 @@ public sealed class ReferenceSkin : Control {
    int itemIndex = FirstRow + row;
    if (Backups == null || itemIndex >= Backups.Items.Count) continue;
    var item = Backups.Items[itemIndex];
-     if (item.Selected) using (var blue = new SolidBrush(Color.FromArgb(220,234,248))) g.FillRectangle(blue, 41, top, 786, 38);
-     for (int col = 0; col < 5; col++) {
-      string value = col < item.SubItems.Count ? item.SubItems[col].Text : "";
-      Rectangle r = new Rectangle(edges[col]+9, top+1, edges[col+1]-edges[col]-18, 35);
-      DrawText(g, value, r, Color.FromArgb(35,35,35), false, Korean);
-     }
+   if (item.Selected) using (var blue = new SolidBrush(Color.FromArgb(220,234,248))) g.FillRectangle(blue, 41, top, 786, 38);
+   for (int col = 0; col < 5; col++) {
+    string value = col < item.SubItems.Count ? item.SubItems[col].Text : "";
+    Rectangle r = new Rectangle(edges[col]+9, top+1, edges[col+1]-edges[col]-18, 35);
+    DrawText(g, value, r, Color.FromArgb(35,35,35), false, Korean);
+   }
   }
   if (Backups != null && Backups.Items.Count > 2) {
    using (SolidBrush rail = new SolidBrush(Color.FromArgb(240,240,240))) g.FillRectangle(rail, 818, 400, 8, 73);
